@@ -1,3 +1,4 @@
+    using System.Collections.Generic;
     using UnityEngine;
 
     public class SpeedManager : MonoBehaviour
@@ -11,7 +12,7 @@
 
         void Start(){
 
-            FindInActiveObjectByLayer(LayerMask.NameToLayer("Spawned"));
+            objByLayer = FindInActiveObjectByLayer(LayerMask.NameToLayer("Spawned"));
             
         }
 
@@ -64,18 +65,19 @@
         /// FindObjectsOfTypeAll also returns inactive objects; the HideFlags check skips assets and
         /// hidden editor objects.
         /// </summary>
-        GameObject FindInActiveObjectByLayer(int layer)
+        GameObject[] FindInActiveObjectByLayer(int layer)
         {
             Transform[] allObjects = Resources.FindObjectsOfTypeAll<Transform>();
+            List<GameObject> found = new List<GameObject>();
 
             for (int i = 0; i < allObjects.Length; i++)
             {
                 if (allObjects[i].hideFlags == HideFlags.None && allObjects[i].gameObject.layer == layer)
                 {
-                    return allObjects[i].gameObject;
+                    found.Add(allObjects[i].gameObject);
                 }
             }
 
-            return null;
+            return found.ToArray();
         }
     }
