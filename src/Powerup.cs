@@ -56,6 +56,8 @@
             yield return new WaitForSeconds(powerupDuration);
             
             powerupEffect.Remove(target);
+            collider.enabled = true;
+            artToDisable.SetActive(true);
 
             // Deactivation returns the powerup to its pool only after the effect is removed.
             gameObject.SetActive(false);
