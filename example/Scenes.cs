@@ -136,8 +136,8 @@ public static class Scenes
         int spawned = LayerMask.NameToLayer("Spawned");
         foreach (Transform art in Resources.FindObjectsOfTypeAll<Transform>().Where(t => t.parent != null && t.parent.gameObject.layer == spawned && t.gameObject.activeInHierarchy))
             Draw(lane, art.parent.position.x, art.gameObject.name[0]);
-        Rigidbody2D player = gameManager.playerStop.GetComponent<Rigidbody2D>();
-        Draw(lane, player.transform.position.x, player.transform.position.y > -3.4f ? '^' : 'P');
+        Vector3 player = gameManager.playerStop.transform.position;
+        Draw(lane, player.x, player.y > -3.4f ? '^' : 'P');
         string score = gameManager.realTimeScore.gameObject.activeInHierarchy ? "  score " + gameManager.realTimeScore.text : "";
         string over = gameManager.gameOverPanel.activeSelf ? "  GAME OVER  [r] restart  [h] home" : "";
         return new string(lane) + score + "  best " + gameManager.highScore.text
