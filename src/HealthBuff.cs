@@ -9,10 +9,10 @@ public class HealthBuff : PowerupEffect
     /// </summary>
     public override void Apply(GameObject target)
     {
-        PlayerBehaviour playerController = target.GetComponent<PlayerBehaviour>();
-        if (playerController != null)
+        PlayerBehaviour playerBehaviour = target.GetComponent<PlayerBehaviour>();
+        if (playerBehaviour != null)
         {
-            playerController.GainHealth(amount);
+            playerBehaviour.GainHealth(amount);
         }
     }
     public override void Remove(GameObject target)

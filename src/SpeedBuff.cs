@@ -12,10 +12,10 @@ public class SpeedBuff : PowerupEffect
     {
         // Speeds the target and, through SpeedManager, the spawned objects too; Remove resets only
         // the target's own speed.
-        MoveLeft playerController = target.GetComponent<MoveLeft>();
-        if (playerController != null)
+        MoveLeft moveLeft = target.GetComponent<MoveLeft>();
+        if (moveLeft != null)
         {
-            playerController.ApplySpeedBoost(amount);
+            moveLeft.ApplySpeedBoost(amount);
             SpeedManager.Instance.ApplySpeedBoost(amount);
             Debug.Log("Speed");
         }
@@ -24,9 +24,9 @@ public class SpeedBuff : PowerupEffect
     
     public override void Remove(GameObject target){
         
-        MoveLeft playerController = target.GetComponent<MoveLeft>();
-        if (playerController != null){
-            playerController.BaseSpeedBoost();
+        MoveLeft moveLeft = target.GetComponent<MoveLeft>();
+        if (moveLeft != null){
+            moveLeft.BaseSpeedBoost();
         }
     }
 }
