@@ -33,7 +33,7 @@
         /// <summary>
         /// Restores the base speed, undoing every stacked boost at once, not just the latest one.
         /// </summary>
-        public void BaseSpeedBoost(){
+        public void RestoreBaseSpeed(){
 
             currentSpeed = baseSpeed;
         }

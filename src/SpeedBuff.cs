@@ -26,7 +26,7 @@ public class SpeedBuff : PowerupEffect
         
         MoveLeft moveLeft = target.GetComponent<MoveLeft>();
         if (moveLeft != null){
-            moveLeft.BaseSpeedBoost();
+            moveLeft.RestoreBaseSpeed();
         }
     }
 }
