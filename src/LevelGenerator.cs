@@ -8,7 +8,7 @@ public class LevelGenerator : MonoBehaviour
     /// Spawn points sit at x about 10, to the right of the view; objects then travel left to the
     /// wall.
     /// </summary>
-    public Vector3 obstaclePos = new Vector3(10.29000f, -3.45f, 0f);
+    public Vector3 obstaclePos = new Vector3(10.29f, -3.45f, 0f);
     public Vector3 powerupPos = new Vector3(10f, -.6f, 0f);
 
     public Vector3 collectiblePos = new Vector3(10f, -.6f, 0f);
@@ -32,7 +32,7 @@ public class LevelGenerator : MonoBehaviour
         StartCoroutine(SpawnObstacles());
         StartCoroutine(SpawnHearts());
         StartCoroutine(SpawnCollectibles());
-        StartCoroutine(SpawnPowerupsTry());
+        StartCoroutine(SpawnPowerups());
 
     }
 
@@ -52,7 +52,7 @@ public class LevelGenerator : MonoBehaviour
     }
 }
 
-    private IEnumerator SpawnPowerupsTry(){
+    private IEnumerator SpawnPowerups(){
 
         while (true) {
         yield return new WaitForSeconds(powerupSpawnInterval);
