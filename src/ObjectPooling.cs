@@ -52,9 +52,9 @@ public class ObjectPooling : MonoBehaviour
 
      void InitializePoolRandom(List<GameObject> pool, GameObject prefab)
     {
-        var tmp = Instantiate(prefab);
-        tmp.SetActive(false);
-        pool.Add(tmp);
+        var newObject = Instantiate(prefab);
+        newObject.SetActive(false);
+        pool.Add(newObject);
 
     }
     /// <summary>
